@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+using System.Reflection;
+using DLogger;
+using Xunit;
+
+namespace DLogger.Tests
+{
+    /// <summary>
+    /// Every test runs a fresh logger in its own temporary working folder, so they stay in this
+    /// one class and never run in parallel.
+    /// </summary>
+    public class LogManagerTests : IDisposable
+    {
+        private readonly string previousDir = Directory.GetCurrentDirectory();
+        private readonly string workDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+        public LogManagerTests()
+        {
+            Directory.CreateDirectory(workDir);
+            Directory.SetCurrentDirectory(workDir);
+            ResetLogger();
+        }
+
+        public void Dispose()
+        {
+            Directory.SetCurrentDirectory(previousDir);
+            Directory.Delete(workDir, true);
+        }
+
+        /// <summary>
+        /// Drops the process's logger, so that the next one is made in the current folder
+        /// </summary>
+        private static void ResetLogger()
+        {
+            typeof(LogManager).GetField("_logger", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+
+        private string[] LogFiles()
+        {
+            return Directory.GetFiles(Path.Combine(workDir, "debug_logs"), "debug_log_*.dbg");
+        }
+
+        [Fact]
+        public void ClearLogDeletesTheOneLogFile()
+        {
+            LogManager logger = LogManager.GetLogger();
+
+            Assert.Same(logger, LogManager.GetLogger());
+            Assert.Single(LogFiles());
+            logger.ClearLog();
+            Assert.Empty(LogFiles());
+        }
+    }
+}
