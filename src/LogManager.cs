@@ -191,6 +191,26 @@ namespace DLogger
         /// <param name="message"></param>
         private bool AppendLog(string message, Exception e = null)
         {
+            if (isReadonly)
+            {
+                return false;
+            }
+            try
+            {
+                StringBuilder sb = new StringBuilder();
+                sb.AppendLine(message);
+                if (e != null)
+                {
+                    sb.AppendLine(e.ToString());
+                }
+                byte[] bytes = Encoding.UTF8.GetBytes(sb.ToString());
+                fs.Write(bytes, 0, bytes.Length);
+                fs.Flush();
+            }
+            catch
+            {
+                return false;
+            }
             return true;
         }
 

@@ -51,5 +51,40 @@ namespace DLogger.Tests
             logger.ClearLog();
             Assert.Empty(LogFiles());
         }
+
+        [Fact]
+        public void EntriesAndExceptionAreWrittenInOrder()
+        {
+            ILogger logger = LogManager.GetLogger();
+            logger.Info("first");
+            logger.Warning("second");
+            logger.Error("third", new InvalidOperationException("broken"));
+
+            string[] lines = File.ReadAllLines(Assert.Single(LogFiles()));
+            Assert.EndsWith("**[INFO]**first", lines[0]);
+            Assert.EndsWith("**[WARNING]**second", lines[1]);
+            Assert.EndsWith("**[ERROR]**third", lines[2]);
+            Assert.StartsWith("System.InvalidOperationException: broken", lines[3]);
+            Assert.Equal(1, logger.GetInfoCount());
+            Assert.Equal(1, logger.GetWarningCount());
+            Assert.Equal(1, logger.GetErrorCount());
+        }
+
+        [Fact]
+        public void LoggingWithoutAFileDoesNotThrowAndStillCounts()
+        {
+            File.WriteAllText(Path.Combine(workDir, "debug_logs"), "");
+            LogManager.GetLogger().Error("no folder");
+            Assert.Equal("", File.ReadAllText(Path.Combine(workDir, "debug_logs")));
+            Assert.Equal(1, LogManager.GetLogger().GetErrorCount());
+
+            File.Delete(Path.Combine(workDir, "debug_logs"));
+            ResetLogger();
+            LogManager logger = LogManager.GetLogger();
+            logger.ClearLog();
+            logger.Warning("after clear");
+            Assert.Empty(LogFiles());
+            Assert.Equal(1, logger.GetWarningCount());
+        }
     }
 }
