@@ -14,9 +14,11 @@ namespace DLogger.Tests
     {
         private readonly string previousDir = Directory.GetCurrentDirectory();
         private readonly string workDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        private readonly string logDirectory;
 
         public LogManagerTests()
         {
+            logDirectory = Path.Combine(workDir, "debug_logs");
             Directory.CreateDirectory(workDir);
             Directory.SetCurrentDirectory(workDir);
             ResetLogger();
@@ -38,7 +40,7 @@ namespace DLogger.Tests
 
         private string[] LogFiles()
         {
-            return Directory.GetFiles(Path.Combine(workDir, "debug_logs"), "debug_log_*.dbg");
+            return Directory.GetFiles(logDirectory, "debug_log_*.dbg");
         }
 
         [Fact]
@@ -73,12 +75,12 @@ namespace DLogger.Tests
         [Fact]
         public void LoggingWithoutAFileDoesNotThrowAndStillCounts()
         {
-            File.WriteAllText(Path.Combine(workDir, "debug_logs"), "");
+            File.WriteAllText(logDirectory, "");
             LogManager.GetLogger().Error("no folder");
-            Assert.Equal("", File.ReadAllText(Path.Combine(workDir, "debug_logs")));
+            Assert.Equal("", File.ReadAllText(logDirectory));
             Assert.Equal(1, LogManager.GetLogger().GetErrorCount());
 
-            File.Delete(Path.Combine(workDir, "debug_logs"));
+            File.Delete(logDirectory);
             ResetLogger();
             LogManager logger = LogManager.GetLogger();
             logger.ClearLog();
