@@ -219,7 +219,7 @@ namespace DLogger
         /// </summary>
         /// <param name="message"></param>
         /// <returns></returns>
-        private string GetFormatedString(string message, int warningType = (int)MESSAGE_TYPE.INFO)
+        private string GetFormatedString(string message, int messageType = (int)MESSAGE_TYPE.INFO)
         {
             //Format the string
             StringBuilder sb = new StringBuilder();
@@ -227,7 +227,7 @@ namespace DLogger
             sb.Append(string.Format("**[{0}]**", DateTime.Now));
 
             // Any value outside the three message types is written and counted as INFO.
-            switch (warningType)
+            switch (messageType)
             {
                 case (int)MESSAGE_TYPE.ERROR:
                     sb.Append("[ERROR]");
